@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxneNor;
 using UnityEngine.UI;
 
 

@@ -6,7 +6,7 @@ namespace IxneNor
 	/// <summary>
 	/// Image loading helper.
 	/// </summary>
-	public class ImageUtil {
+	public class Utils {
 
 		//load image form net
 		public static IEnumerator loadImage(string url, Utils.Callback_OnLoad callback)
