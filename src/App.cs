@@ -495,7 +495,8 @@ public class App : MonoBehaviour {
                     float totalCount = float.Parse(d["recordCount"].ToString());
                     int count = (int)Mathf.Ceil(totalCount / pageSize);
                     controller.labelControl.mPaginationController.totalCount = count;
-                    controller.labelControl.mPaginationController.setCurrentPageForce(page, true);
+                    // The strip counts pages from 0, while page counts from 1.
+                    controller.labelControl.mPaginationController.setCurrentPageForce(page - 1, true);
                 }
            }
         }

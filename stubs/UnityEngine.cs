@@ -456,20 +456,16 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>One frame: pending Starts, then Update on every active component, then the tweens.</summary>
+        /// <summary>One frame: pending Starts of active objects, then Update on every active component, then the tweens.</summary>
         public static void Frame(float seconds)
         {
-            List<Component> due = starting.ToList();
-            starting.Clear();
-            foreach (Component c in due.Where(c => !c.destroyed))
+            // A component added by a Start starts in the same frame, before its first Update.
+            for (List<Component> due; (due = starting.Where(c => c.gameObject.activeInHierarchy).ToList()).Count > 0;)
             {
-                if (c.gameObject.activeInHierarchy)
+                starting.RemoveAll(due.Contains);
+                foreach (Component c in due.Where(c => !c.destroyed))
                 {
                     Call(c, "Start", null);
-                }
-                else
-                {
-                    starting.Add(c);
                 }
             }
             foreach (Component c in components.ToList().Where(c => !c.destroyed && c.gameObject.activeInHierarchy))

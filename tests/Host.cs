@@ -58,6 +58,33 @@ static class Host
 
     public static GameObject Find(string path) => GameObject.Find(path);
 
+    public static string Text(string path) => Find(path).GetComponent<UnityEngine.UI.Text>().text;
+
+    public static string Texture(string path) => Find(path).GetComponent<UnityEngine.UI.RawImage>().texture?.name;
+
+    public static float Scale(string path) => Find(path).transform.localScale.x;
+
+    /// <summary>A thumbnail file that can be read, as a file:// url.</summary>
+    public static string Thumb(string name)
+    {
+        string file = Path.Combine(Path.GetTempPath(), name + ".png");
+        File.WriteAllBytes(file, new byte[] { 137, 80, 78, 71 });
+        return "file://" + file;
+    }
+
+    /// <summary>A list answer: each video is NAME or NAME=SRC, its thumb Thumb(NAME).</summary>
+    public static string List(int recordCount, params string[] videos) =>
+        $"{{\"recordCount\":{recordCount},\"list\":{Array(videos)}}}";
+
+    public static string Array(params string[] videos) => "[" + string.Join(",", videos.Select(Video)) + "]";
+
+    public static string Video(string video)
+    {
+        string[] v = video.Split('=');
+        string src = v.Length > 1 ? v[1] : "/sdcard/" + v[0] + ".mp4";
+        return $"{{\"id\":\"{v[0]}\",\"name\":\"{v[0]}\",\"thumb\":\"{Thumb(v[0])}\",\"src2k\":\"{src}\"}}";
+    }
+
     public static bool Shown(string path) => GameObject.Find(path) != null;
 
     public static (string type, string owner, string data) LastHostEvent => AndroidJavaClass.hostEvents.Last();
