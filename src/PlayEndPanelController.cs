@@ -90,13 +90,21 @@ public class PlayEndPanelController : MonoBehaviour {
             // The response must hold both "next" and "prev" objects.
             item.content = jd["next"].ToJson();
             AppTeleportImpl tp = nextV.GetComponentInChildren<AppTeleportImpl>();
-            tp.dOnGazeEnter += new AbsTeleport.D_OnGazeEnter(OnStartPlayMovie);
+            // Every answer refills the same two items, so their handlers are added once.
+            if (!isInit)
+            {
+                tp.dOnGazeEnter += new AbsTeleport.D_OnGazeEnter(OnStartPlayMovie);
+            }
 
             GameObject prevV = ((Transform)transform.Find("PrevVideo")).gameObject;
             item = prevV.GetComponent<VideoWallItem>();
             item.content = jd["prev"].ToJson();
             tp = prevV.GetComponentInChildren<AppTeleportImpl>();
-            tp.dOnGazeEnter += new AbsTeleport.D_OnGazeEnter(OnStartPlayMovie);
+            if (!isInit)
+            {
+                tp.dOnGazeEnter += new AbsTeleport.D_OnGazeEnter(OnStartPlayMovie);
+            }
+            isInit = true;
         }
 
     }

@@ -94,6 +94,12 @@ public class PlayerTests
         Dwell(End + "PrevVideo/Image");
         Assert.Equal("media: load file:///sdcard/p.mp4", Lines.Last(l => l.StartsWith("media:")));
         Assert.True(Shown("UILayer/ControlPanel"));
+
+        // A second end and answer: the chosen video is loaded once.
+        VideoEnds();
+        Send("App", "Callback_Query_Video_Next_Prev", "{\"next\":" + Video("n") + ",\"prev\":" + Video("p") + "}");
+        Dwell(End + "NextVideo/Image");
+        Assert.Single(Lines, l => l == "media: load file:///sdcard/n.mp4");
     }
 
     [Fact]
