@@ -15,6 +15,14 @@ public class HallTests
         Send("App", "Callback_init");
     }
 
+    /// <summary>Page 1 of 24 records answered twice: the first builds the label group, the second draws its strip.</summary>
+    static void StartStrip()
+    {
+        StartHall();
+        Send("App", "Callback_Query_Video_List", List(24, "a"));
+        Send("App", "Callback_Query_Video_List", List(24, "a"));
+    }
+
     static string LastQuery => LastHostEvent.type + " " + LastHostEvent.data;
 
     static string Query(int page, string keyword = "", string type = "9201") =>
@@ -124,9 +132,7 @@ public class HallTests
     [Fact]
     public void PagesAskForTheNextPreviousAndChosenPage()
     {
-        StartHall();
-        Send("App", "Callback_Query_Video_List", List(24, "a"));
-        Send("App", "Callback_Query_Video_List", List(24, "a"));
+        StartStrip();
 
         Dwell(Strip + "NextButton");
         Assert.Equal(Query(2), LastQuery);
@@ -141,13 +147,11 @@ public class HallTests
     [Fact]
     public void PageStripLabelsAndEnlargesThePageJustLoaded()
     {
-        StartHall();
-        Send("App", "Callback_Query_Video_List", List(24, "a"));
         string[] pages = { "Page1", "Page2", "Page3" };
         string Shows() => string.Join(",", pages.Where(p => Shown(Strip + p)).Select(p => Text(Strip + p)));
         string Enlarged() => Text(Strip + pages.Single(p => Shown(Strip + p) && Scale(Strip + p) > 1.29f));
 
-        Send("App", "Callback_Query_Video_List", List(24, "a"));
+        StartStrip();
         Wait(0.3);
         Assert.Equal(("1,2,3", "1"), (Shows(), Enlarged()));
 
@@ -174,9 +178,7 @@ public class HallTests
     [Fact]
     public void PrevOnTheFirstPageKeepsTheStripOnPageOne()
     {
-        StartHall();
-        Send("App", "Callback_Query_Video_List", List(24, "a"));
-        Send("App", "Callback_Query_Video_List", List(24, "a"));
+        StartStrip();
         Dwell(Strip + "PrevButton");
         Wait(0.3);
 
