@@ -118,9 +118,12 @@ public class PlayEndPanelController : MonoBehaviour {
         {
             App.Instance.callbackHelper.Platform_Toast("视频连接为空");
         }
-        App.Instance.currentVideoData = item.contentData;
-        App.Instance.Callback_Play_Movie(item.videoUrl());
-        // Ends the gaze on the chosen item once playback has been requested.
+        else
+        {
+            App.Instance.currentVideoData = item.contentData;
+            App.Instance.Callback_Play_Movie(item.videoUrl());
+        }
+        // Ends the gaze on the chosen item once it has been handled.
         EntryTeleport ts = target.GetComponent<EntryTeleport>();
         ts.OnGazeExit();
     }

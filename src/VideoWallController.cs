@@ -166,13 +166,14 @@ public class VideoWallController : MonoBehaviour {
         Debug.Log(target.name);
         VideoWallItem item = target.GetComponentInParent<VideoWallItem>();
         Debug.Log(item.content);
-        if (item.videoUrl()==null|| item.videoUrl().Length == 0)
-        {
-            App.Instance.callbackHelper.Platform_Toast("视频连接为空");
-        }
         // Ends the gaze on the cell before handing the url to the app.
         EntryTeleport ts = target.GetComponent<EntryTeleport>();
         ts.OnGazeExit();
+        if (item.videoUrl()==null|| item.videoUrl().Length == 0)
+        {
+            App.Instance.callbackHelper.Platform_Toast("视频连接为空");
+            return;
+        }
         App.Instance.currentVideoData = item.contentData;
         App.Instance.Callback_Play_Movie(item.videoUrl());
     }

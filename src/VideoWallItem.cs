@@ -27,8 +27,8 @@ public class VideoWallItem : MonoBehaviour {
         get { return mContent; }
         set {
             mContent = value;
-            // Null or empty content shows the default thumbnail, a placeholder title and hides the
-            // icon.
+            // Null or empty content clears the parsed data, shows the default thumbnail, a placeholder
+            // title and hides the icon.
             if (mContent != null && mContent.Length > 0)
             {
                 mContentData = JsonMapper.ToObject(mContent);
@@ -47,6 +47,7 @@ public class VideoWallItem : MonoBehaviour {
             }
             else
             {
+                mContentData = null;
                 if (imageLoader != null)
                 {
                     Texture texture = Resources.Load("Ixnenor/Drawable/ic_video_wall_default") as Texture;
@@ -68,7 +69,7 @@ public class VideoWallItem : MonoBehaviour {
 
     public string videoUrl()
     {
-        // Null until some content has been parsed; otherwise the "src2k" value.
+        // Null while no content is set; otherwise the "src2k" value.
         return mContentData == null ? null : mContentData["src2k"].ToString();
 
     }

@@ -34,6 +34,12 @@ public class PlayerTests
         Send("App", "Callback_Init_Hall");
         Dwell(Wall + "item1/Image");
         Assert.Equal(("9101", "Platform_Query_Video_List", "视频连接为空"), LastHostEvent);
+
+        // A shorter page empties item2: it no longer plays the video it showed before.
+        Send("App", "Callback_Query_Video_List", List(1, "d"));
+        Dwell(Wall + "item2/Image");
+        Assert.Equal(("9101", "Platform_Query_Video_List", "视频连接为空"), LastHostEvent);
+        Assert.DoesNotContain("media: load file:///sdcard/c.mp4", Lines);
     }
 
     [Fact]
@@ -56,8 +62,7 @@ public class PlayerTests
     {
         StartMain();
         Send("App", "Callback_init");
-        Send("App", "Callback_Query_Video_List", Array("b="));
-        Dwell(Wall + "item0/Image");
+        Send("App", "Callback_Play_Movie");
 
         Enter(Control + "PlayButton");
         Assert.DoesNotContain(Lines, l => l == "media: pause" || l == "media: play" || l.StartsWith("media: load"));
