@@ -138,6 +138,10 @@ public class PaginationController : MonoBehaviour {
                     {
                         pagination[i].SetActive(false);
                     }
+                    else
+                    {
+                        pagination[i].SetActive(true);
+                    }
                 }
                 else
                 {

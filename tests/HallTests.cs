@@ -173,6 +173,12 @@ public class HallTests
         // One page of records: a single button.
         Send("App", "Callback_Query_Video_List", List(5, "a"));
         Assert.Equal("1", Shows());
+
+        // Back to three pages on page 1: the last button shows again.
+        Send("App", "Callback_Query_Label_List", "[{\"title\":\"Sea\"}]");
+        Dwell(Labels + "item0");
+        Send("App", "Callback_Query_Video_List", List(24, "a"));
+        Assert.Equal("1,2,3", Shows());
     }
 
     [Fact]
