@@ -79,10 +79,10 @@ public class AppTeleportImpl : AbsTeleport
     {
         base.OnGazeExit();
 
-        progressBar.material.DOFade(0, 0.5f);
         // Kills the running fill tween before it completes, so leaving early never fires
-        // gazeEnter. The fade-out started just before is killed too.
+        // gazeEnter. The fade-out starts after it, so it runs.
         progressBar.material.DOKill();
+        progressBar.material.DOFade(0, 0.5f);
         progressBar.material.SetFloat("_Progress", 0);
 
     }

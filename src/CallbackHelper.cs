@@ -161,10 +161,10 @@ public class CallbackHelper : MonoBehaviour
             using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
 
-                // This AndroidJavaClass is not disposed, unlike the two objects in the using
-                // blocks.
-                AndroidJavaClass kuheclass = new AndroidJavaClass("ixdavan.com.ixnenor.utils.UnityHelper");
-                kuheclass.CallStatic("Callback_Handler", type, owner, data, obj_Activity);
+                using (AndroidJavaClass kuheclass = new AndroidJavaClass("ixdavan.com.ixnenor.utils.UnityHelper"))
+                {
+                    kuheclass.CallStatic("Callback_Handler", type, owner, data, obj_Activity);
+                }
             }
         }
     }

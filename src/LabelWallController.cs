@@ -17,8 +17,7 @@ public class LabelWallController : MonoBehaviour
     }
     private bool isInit;
     void Awake() {
-        // Subscribes through App.Instance in Awake and never unsubscribes, so a destroyed wall
-        // stays attached to OnLoad.
+        // Subscribes through App.Instance in Awake; OnDestroy unsubscribes.
         App.Instance.OnLoad += OnLoad;
         if (mGridLayout == null)
         {
@@ -43,6 +42,10 @@ public class LabelWallController : MonoBehaviour
     void Update()
     {
        
+    }
+    void OnDestroy()
+    {
+        App.Instance.OnLoad -= OnLoad;
     }
     void OnLoad(string eventType,string data)
     {

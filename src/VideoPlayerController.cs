@@ -63,6 +63,12 @@ public class VideoPlayerController : MonoBehaviour {
         {
             returnTeleport.dOnGazeEnter -= new AbsTeleport.D_OnGazeEnter(onReturn);
         }
+        if (replayTeleport != null)
+        {
+            replayTeleport.dOnGazeEnter -= new AbsTeleport.D_OnGazeEnter(onReplay);
+        }
+        App.Instance.moviePlayerCtrl.OnReady -= new MediaPlayerCtrl.VideoReady(onReady);
+        App.Instance.moviePlayerCtrl.OnEnd -= new MediaPlayerCtrl.VideoEnd(onEnd);
     }
     /// <summary>
     /// Clears both flags so the next play with a url takes the Load path again.
@@ -163,9 +169,10 @@ public class VideoPlayerController : MonoBehaviour {
     /// </summary>
     private void onReplay(GameObject target)
     {
-        // Forcing isReady makes play toggle rather than reload. After onEnd isPlay is false, so
-        // replay starts playback from 0.
+        // Forcing isReady makes play toggle rather than reload. Clearing isPlay makes that toggle
+        // start playback from 0, also while the video is playing.
         this.isReady = true;
+        this.isPlay = false;
         App.Instance.moviePlayerCtrl.SeekTo(0);
         this.play(this.mCurrentUrl);
     }
