@@ -358,7 +358,7 @@ public class App : MonoBehaviour {
         }
         // Rotating (0, y, dis) by the head rotation gives a point in front of the viewer. Only the
         // head's z position is added, so x/y head offset is ignored.
-        Vector3 tv1 = localRot * new Vector3(0, y, dis) + new Vector3(0, 0, head.position.z);
+        Vector3 targetPos = localRot * new Vector3(0, y, dis) + new Vector3(0, 0, head.position.z);
 
         if (!Vector3.zero.Equals(targetDisplayScale))
         {
@@ -367,7 +367,7 @@ public class App : MonoBehaviour {
         }
 
 
-        target.transform.DOMove(tv1, 1f);
+        target.transform.DOMove(targetPos, 1f);
 
         target.transform.LookAt(head);
         // Overrides the LookAt result with the head's rotation, so the panel faces the same way as

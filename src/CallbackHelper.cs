@@ -96,9 +96,9 @@ public class CallbackHelper : MonoBehaviour
         // The owner name passed here is the video list one, not a toast name.
         Platform_EventHandler(EVENT_TOAST, "Platform_Query_Video_List", content);
     }
-    public void Platform_Query_Video_Next_Prev(string vioId)
+    public void Platform_Query_Video_Next_Prev(string videoId)
     {
-        Platform_EventHandler(EVENT_QUERY_NEXT_PREV_VIDEO, "Platform_Query_Video_Next_Prev", vioId);
+        Platform_EventHandler(EVENT_QUERY_NEXT_PREV_VIDEO, "Platform_Query_Video_Next_Prev", videoId);
     }
     /// <summary>
     /// The two-argument form always requests 8 items, matching App's pageSize.
@@ -161,9 +161,9 @@ public class CallbackHelper : MonoBehaviour
             using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
 
-                using (AndroidJavaClass kuheclass = new AndroidJavaClass("ixdavan.com.ixnenor.utils.UnityHelper"))
+                using (AndroidJavaClass cls_UnityHelper = new AndroidJavaClass("ixdavan.com.ixnenor.utils.UnityHelper"))
                 {
-                    kuheclass.CallStatic("Callback_Handler", type, owner, data, obj_Activity);
+                    cls_UnityHelper.CallStatic("Callback_Handler", type, owner, data, obj_Activity);
                 }
             }
         }

@@ -42,7 +42,7 @@ public class PaginationController : MonoBehaviour {
     /// <summary>
     /// No clamping here; callers compare the result against 0 and totalCount.
     /// </summary>
-    private int parsePageCount(int current,int offset)
+    private int offsetPage(int current,int offset)
     {
         int result = current + offset;
         return result;
@@ -113,9 +113,9 @@ public class PaginationController : MonoBehaviour {
                 }
                 else
                 {
-                    int page1 = parsePageCount(currentPage, -1);
-                    t.text = (page1 + 1) + "";
-                    if (page1 < 0)
+                    int buttonPage = offsetPage(currentPage, -1);
+                    t.text = (buttonPage + 1) + "";
+                    if (buttonPage < 0)
                     {
                         pagination[i].SetActive(false);
                     }
@@ -132,9 +132,9 @@ public class PaginationController : MonoBehaviour {
                 // ahead to the third page.
                 if (currentPage == 0)
                 {
-                    int page1 = parsePageCount(currentPage, 2);
-                    t.text = (page1 + 1) + "";
-                    if (page1 >= totalCount)
+                    int buttonPage = offsetPage(currentPage, 2);
+                    t.text = (buttonPage + 1) + "";
+                    if (buttonPage >= totalCount)
                     {
                         pagination[i].SetActive(false);
                     }
@@ -145,9 +145,9 @@ public class PaginationController : MonoBehaviour {
                 }
                 else
                 {
-                    int page1 = parsePageCount(currentPage, 1);
-                    t.text = (page1 + 1) + "";
-                    if (page1 >= totalCount)
+                    int buttonPage = offsetPage(currentPage, 1);
+                    t.text = (buttonPage + 1) + "";
+                    if (buttonPage >= totalCount)
                     {
                         pagination[i].SetActive(false);
                     }

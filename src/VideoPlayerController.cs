@@ -112,8 +112,8 @@ public class VideoPlayerController : MonoBehaviour {
             // mCurrentUrl must already be non-null here, or Equals throws.
             bool isReplay =mCurrentUrl.Equals(url);
             mCurrentUrl = url;
-            bool protoL = url.StartsWith("http://") || url.StartsWith("https://");
-            if (!protoL && !url.StartsWith("file://"))
+            bool isHttp = url.StartsWith("http://") || url.StartsWith("https://");
+            if (!isHttp && !url.StartsWith("file://"))
             {
                 url = "file://" + url;
             }
