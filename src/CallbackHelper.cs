@@ -115,7 +115,7 @@ public class CallbackHelper : MonoBehaviour
         dict.Add("keyword", keyword);
         // JsonMapper.ToJson returns a string, which is implicitly wrapped as a string JsonData.
         // Its ToString gives the JSON text back.
-        JsonData data = (JsonData)JsonMapper.ToJson(dict);
+        JsonData data = JsonMapper.ToJson(dict);
         Debug.Log(data.ToString());
         Platform_EventHandler(EVENT_QUERY_VIDEO_LIST, "Platform_Query_Video_List", data.ToString());
     }
@@ -125,7 +125,7 @@ public class CallbackHelper : MonoBehaviour
         dict.Add("page", page);
         dict.Add("size", size);
         dict.Add("keyword", keyword);
-        JsonData data = (JsonData)JsonMapper.ToJson(dict);
+        JsonData data = JsonMapper.ToJson(dict);
         Debug.Log(data.ToString());
         Platform_EventHandler(EVENT_QUERY_VIDEO_LIST_LOCAL, "Platform_Query_Video_List_Local", data.ToString());
     }

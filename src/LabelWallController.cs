@@ -75,7 +75,7 @@ public class LabelWallController : MonoBehaviour
                         if (!isInit)
                         {
 
-                            go = Instantiate(Resources.Load<GameObject>("Ixnenor/Prefab/LabelItem")) as GameObject;
+                            go = Instantiate(Resources.Load<GameObject>("Ixnenor/Prefab/LabelItem"));
   
                             go.name = "item" + i;
                             go.transform.SetParent(mGridLayout.transform, false);

@@ -76,8 +76,7 @@ public class NetworkImage : MonoBehaviour
         {
             if (url.Length > 0)
             {
-                Utils.Callback_OnLoad callback = _onLoadImage;
-                StartCoroutine(Utils.loadImage(url, callback));
+                StartCoroutine(Utils.loadImage(url, _onLoadImage));
             }
         }
     }

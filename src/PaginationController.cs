@@ -44,8 +44,7 @@ public class PaginationController : MonoBehaviour {
     /// </summary>
     private int offsetPage(int current,int offset)
     {
-        int result = current + offset;
-        return result;
+        return current + offset;
     }
     private int getTextPage(Text t)
     {
@@ -101,7 +100,6 @@ public class PaginationController : MonoBehaviour {
 
             Text t = pagination[i].GetComponent<Text>();
             int tempPage = getTextPage(t) - 1;
-            int delta = Mathf.Abs(tempPage - currentPage);
             // The first button shows the page before the current one, or page 0 itself at page 0.
             // At currentPage 4 the labels read 4,5,6; at page 0 they read 1,2,3.
             if (i == 0)

@@ -14,6 +14,6 @@ public class PlayButtonTeleport : EntryTeleport {
     {
         base.OnGazeEnter();
         // With a null url this only toggles play and pause once the player is ready.
-        bool playStatus = App.Instance.moviePlayerController.play(null);
+        App.Instance.moviePlayerController.play(null);
     }
 }

@@ -61,7 +61,7 @@ public class PlayEndPanelController : MonoBehaviour {
     void Awake () {
         if(background == null)
         {
-            background = (GameObject) GameObject.Find("BackgroundImage");
+            background = GameObject.Find("BackgroundImage");
         }
         
     }
@@ -85,7 +85,7 @@ public class PlayEndPanelController : MonoBehaviour {
             JsonData jd = JsonMapper.ToObject(data);
             // The panel needs direct children named NextVideo and PrevVideo; Find returns null
             // otherwise.
-            GameObject nextV = ((Transform)transform.Find("NextVideo")).gameObject;
+            GameObject nextV = transform.Find("NextVideo").gameObject;
             VideoWallItem item = nextV.GetComponent<VideoWallItem>();
             // The response must hold both "next" and "prev" objects.
             item.content = jd["next"].ToJson();
@@ -96,7 +96,7 @@ public class PlayEndPanelController : MonoBehaviour {
                 tp.dOnGazeEnter += new AbsTeleport.D_OnGazeEnter(OnStartPlayMovie);
             }
 
-            GameObject prevV = ((Transform)transform.Find("PrevVideo")).gameObject;
+            GameObject prevV = transform.Find("PrevVideo").gameObject;
             item = prevV.GetComponent<VideoWallItem>();
             item.content = jd["prev"].ToJson();
             tp = prevV.GetComponentInChildren<AppTeleportImpl>();

@@ -39,7 +39,6 @@ public class VideoListDtaStatusTeleport : EntryTeleport {
 	{
 		for (int i = 0; i < mGroup.Length; i++) {
 			GameObject go = mGroup [i];
-			Transform trans = go.GetComponent<Transform> ();
 			Button button = go.GetComponent<Button> ();
 			ColorBlock colors = button.colors;
 			if (go.Equals (this.gameObject)) {

@@ -88,9 +88,7 @@ public class VideoPlayerController : MonoBehaviour {
     public bool play(string url)
     {
         Debug.Log("isReady:" + isReady +",isPlay:" + isPlay+",url:" +url);
-        bool result = false;
-        RawImage image = null;
-        image = App.Instance.UILayer_VideoControlPanelPlayButton.GetComponent<RawImage>();
+        RawImage image = App.Instance.UILayer_VideoControlPanelPlayButton.GetComponent<RawImage>();
         //如果准备好了
         if (isReady)
         {
@@ -127,8 +125,7 @@ public class VideoPlayerController : MonoBehaviour {
         }else {
             Debug.Log("url 为空");
         }
-        result = isPlay;
-        return result;
+        return isPlay;
     }
     private void onReady()
     {

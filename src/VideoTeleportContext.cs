@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine;
 /// <summary>
 /// Binds GameObject and MediaPlayerCtrl to AppTeleportContext; all behaviour comes from the base
 /// type.
